@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using PABCSystem;
+using BoardData;
+
+namespace BoardData_implementation______
+{
+	public class ErrorLogger
+	{
+		public Object[] obj;
+		
+		public void Initialize()
+		{
+		}
+		
+		public ErrorLogger(object[] _obj)
+		{
+			Initialize();
+			this.obj = _obj;
+		}
+		
+		protected internal ErrorLogger()
+		{
+			Initialize();
+		}
+		
+		public void PlayErrorBeep()
+		{
+			Console.Beep(1000, 1000);
+		}
+		
+		public void WriteErrorLog()
+		{
+			// The beep runs on its own thread so the one-second tone does not hold up the log
+			// write.
+			new Thread(() => Console.Beep(1000, 1000)).Start();
+			
+			// A new file gets a start-time header line before the first entry.
+			if (!File.Exists("Errors.txt"))
+				BoardData.BoardData.WTF("Errors.txt", "Started|", BoardData_implementation______.StartTime);
+			
+			// Retries until the entry is written; every exception is swallowed, so a write that
+			// never succeeds keeps this loop running.
+			while (true)
+			{
+				try
+				{
+					BoardData.BoardData.WTF("Errors.txt", new object[] { DateTime.Now, '|' }.Concat(obj));
+					break;
+				}
+				catch (Exception)
+				{
+				}
+			}
+		}
+	}
+}

@@ -676,7 +676,7 @@ namespace BoardData
 			switch (Pieces[x, y] % 6)
 			{
 				case 0:
-					return GetAllMovesForKing(x, y);
+					return new KingMoveEnumerator { startX = x, startY = y, board = this };
 				case 1:
 					return GetAllMovesForQueen(x, y);
 				case 2:
@@ -686,7 +686,7 @@ namespace BoardData
 				case 4:
 					return GetAllMovesForRook(x, y);
 				case 5:
-					return GetAllMovesForPawn(x, y);
+					return new PawnMoveEnumerator { cm = x, cn = y, co = this };
 			}
 			
 			// Reached for an empty square, since -1 % 6 is -1 and matches no case.

@@ -89,7 +89,7 @@ namespace BoardData_implementation______
         public override string ToString()
         {
             string str = "";
-            str = "  -  e.p.";
+            str = "  -   e.p.";
             PABCSystem.PABCSystem.StringDefaultPropertySet(ref str, 0, (char)('A' + fromX));
             PABCSystem.PABCSystem.StringDefaultPropertySet(ref str, 1, (char)('8' - fromY));
             // Columns map to letters from 'A' and row 0 is rank 8. From (4, 3) to (3, 2) gives

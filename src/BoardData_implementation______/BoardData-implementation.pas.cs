@@ -4,6 +4,14 @@ namespace BoardData_implementation______
 {
 	public partial class PawnMoveEnumerator : System.Collections.Generic.IEnumerable<BoardData.Move>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<BoardData.Move>
 	{
+	internal sbyte cm, cn;
+	internal BoardData.Board co;
+	internal int cp;
+	internal BoardData.Move cq;
+	internal sbyte bt, bu;
+	internal bool bv;
+	internal int cg;
+	
 	public void Initialize()
 	{}
 	
@@ -157,6 +165,21 @@ namespace BoardData_implementation______
 	
 	public partial class RookMoveEnumerator : System.Collections.Generic.IEnumerable<BoardData.Move>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<BoardData.Move>
 	{
+	internal sbyte dh, di;
+	internal BoardData.Board dj;
+	internal int dk;
+	internal BoardData.Move dl;
+	internal sbyte cs, ct;
+	internal bool cu;
+	internal int cv;
+	internal bool cw;
+	internal int cy;
+	internal bool cz;
+	internal int db;
+	internal bool dc;
+	internal int de;
+	internal bool df;
+	
 	public void Initialize()
 	{}
 	
@@ -313,6 +336,13 @@ namespace BoardData_implementation______
 	
 	public partial class KnightMoveEnumerator : System.Collections.Generic.IEnumerable<BoardData.Move>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<BoardData.Move>
 	{
+	internal sbyte dz, ea;
+	internal BoardData.Board eb;
+	internal int ec;
+	internal BoardData.Move ed;
+	internal sbyte dn, dp;
+	internal bool dq;
+	
 	public void Initialize()
 	{}
 	
@@ -426,6 +456,15 @@ namespace BoardData_implementation______
 	
 	public partial class BishopMoveEnumerator : System.Collections.Generic.IEnumerable<BoardData.Move>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<BoardData.Move>
 	{
+	internal sbyte et, eu;
+	internal BoardData.Board ev;
+	internal int ew;
+	internal BoardData.Move ex;
+	internal sbyte ef, eg;
+	internal bool eh;
+	internal sbyte ei, ej;
+	internal bool ek, em, eo, er;
+	
 	public void Initialize()
 	{}
 	

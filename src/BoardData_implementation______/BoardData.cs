@@ -7,7 +7,7 @@ namespace BoardData_implementation______
     {
         internal sbyte startX;
         internal sbyte startY;
-        internal BoardData board;
+        internal BoardData.Board board;
 
         private int state;
         private BoardData.Move current;
@@ -64,7 +64,7 @@ namespace BoardData_implementation______
                 case 9:
                     // Queen-side castling needs columns 1 to 3 empty. Columns 2, 3 and 4 must not
                     // be attacked, which covers the king's start, passed and landing squares.
-                    if (isBlack && board.bko && board.blro && board.cls[1, 0] == -1 && board.cls[2, 0] == -1 && board.cls[3, 0] == -1
+                    if (isBlack && board.BlackKingUnmoved && board.blro && board.Pieces[1, 0] == -1 && board.Pieces[2, 0] == -1 && board.Pieces[3, 0] == -1
                         && !board.UnderAttack(2, 0, true) && !board.UnderAttack(3, 0, true) && !board.UnderAttack(4, 0, true))
                     {
                         current = new Castling(false, true);
@@ -74,7 +74,7 @@ namespace BoardData_implementation______
                 case 10:
                     // King-side castling needs columns 5 and 6 empty. Columns 4, 5 and 6 must not
                     // be attacked.
-                    if (isBlack && board.bko && board.brro && board.cls[6, 0] == -1 && board.cls[5, 0] == -1
+                    if (isBlack && board.BlackKingUnmoved && board.brro && board.Pieces[6, 0] == -1 && board.Pieces[5, 0] == -1
                         && !board.UnderAttack(6, 0, true) && !board.UnderAttack(5, 0, true) && !board.UnderAttack(4, 0, true))
                     {
                         current = new Castling(false, false);
@@ -82,7 +82,7 @@ namespace BoardData_implementation______
                     }
                     return false;
                 case 11:
-                    if (!isBlack && board.wko && board.wlro && board.cls[1, 7] == -1 && board.cls[2, 7] == -1 && board.cls[3, 7] == -1
+                    if (!isBlack && board.WhiteKingUnmoved && board.WhiteLeftRookUnmoved && board.Pieces[1, 7] == -1 && board.Pieces[2, 7] == -1 && board.Pieces[3, 7] == -1
                         && !board.UnderAttack(2, 7, false) && !board.UnderAttack(3, 7, false) && !board.UnderAttack(4, 7, false))
                     {
                         current = new Castling(true, true);
@@ -90,7 +90,7 @@ namespace BoardData_implementation______
                     }
                     return false;
                 case 12:
-                    if (!isBlack && board.wko && board.wrro && board.cls[6, 7] == -1 && board.cls[5, 7] == -1
+                    if (!isBlack && board.WhiteKingUnmoved && board.wrro && board.Pieces[6, 7] == -1 && board.Pieces[5, 7] == -1
                         && !board.UnderAttack(6, 7, false) && !board.UnderAttack(5, 7, false) && !board.UnderAttack(4, 7, false))
                     {
                         current = new Castling(true, false);
@@ -110,9 +110,9 @@ namespace BoardData_implementation______
             }
             sbyte toX = (sbyte)(x + dx);
             sbyte toY = (sbyte)(y + dy);
-            // A step is rejected if the target is occupied, fails the colour test, or is attacked
-            // for the king's side.
-            if (board.cls[toX, toY] != -1 || isBlack != board.IsWhite(toX, toY) || board.UnderAttack(toX, toY, isBlack))
+            // A step is rejected if the target holds a piece of the king's own side, or is
+            // attacked for the king's side.
+            if (board.Pieces[toX, toY] != -1 && isBlack != board.IsWhite(toX, toY) || board.UnderAttack(toX, toY, isBlack))
             {
                 return false;
             }
@@ -158,7 +158,7 @@ namespace BoardData_implementation______
 
     public class LegalMoveEnumerator : System.Collections.Generic.IEnumerable<BoardData.Move>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<BoardData.Move>, System.IDisposable, System.Collections.IEnumerator
     {
-        internal BoardData board;
+        internal BoardData.Board board;
 
         private int state;
         private BoardData.Move current;
@@ -190,7 +190,7 @@ namespace BoardData_implementation______
             {
                 while (y <= 7)
                 {
-                    if (pieceMoves == null && board.cls[x, y] != -1 && board.IsWhite((sbyte)x, (sbyte)y) == board.white_move)
+                    if (pieceMoves == null && board.Pieces[x, y] != -1 && board.IsWhite((sbyte)x, (sbyte)y) == board.white_move)
                     {
                         pieceMoves = board.GetAllMoves((sbyte)x, (sbyte)y).GetEnumerator();
                     }
@@ -204,7 +204,7 @@ namespace BoardData_implementation______
                             // Each candidate is played on a copy so the real board is left
                             // unchanged. A move is yielded only if the mover's own king is not
                             // attacked afterwards.
-                            BoardData copy = board.Copy();
+                            BoardData.Board copy = board.Copy();
                             move.UseOn(copy, false);
                             if (!(board.white_move ? copy.WKingUnderAttack() : copy.BKingUnderAttack()))
                             {

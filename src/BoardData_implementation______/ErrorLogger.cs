@@ -39,7 +39,7 @@ namespace BoardData_implementation______
 			
 			// A new file gets a start-time header line before the first entry.
 			if (!File.Exists("Errors.txt"))
-				BoardData.BoardData.WTF("Errors.txt", "Started|", BoardData_implementation______.StartTime);
+				BoardData.BoardData.WriteToFile("Errors.txt", "Started|", BoardData_implementation______.StartTime);
 			
 			// Retries until the entry is written; every exception is swallowed, so a write that
 			// never succeeds keeps this loop running.
@@ -47,7 +47,7 @@ namespace BoardData_implementation______
 			{
 				try
 				{
-					BoardData.BoardData.WTF("Errors.txt", new object[] { DateTime.Now, '|' }.Concat(obj));
+					BoardData.BoardData.WriteToFile("Errors.txt", new object[] { DateTime.Now, '|' }.Concat(obj).ToArray());
 					break;
 				}
 				catch (Exception)

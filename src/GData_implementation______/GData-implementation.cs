@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 
@@ -69,7 +71,7 @@ namespace GData_implementation______
 				}
 				else
 				{
-					PABCSystem.PABCSystem.Log(System.Tuple.Create(CursorX, CursorY));
+					PABCSystem.PABCSystem.Log(PABCSystem_implementation______.PABCSystem_implementation______.op_Implicit(System.Tuple.Create(CursorX, CursorY)));
 					// Codes 37 to 40 are the arrow keys and 65, 87, 68, 83 are A, W, D, S, so both
 					// layouts move the cursor the same way.
 					if(GetKeyState(37) >> 7 == 1 || GetKeyState(65) >> 7 == 1) CursorX--;
@@ -95,12 +97,101 @@ namespace GData_implementation______
 			Console.CursorVisible = false;
 			// Fourteen columns by ten rows; the buffer must match the window, or resizing throws.
 			Console.SetWindowSize(14, 10);
-			Console.SetBufferSize(14, 10);
+			if (Environment.OSVersion.Platform != PlatformID.Unix)
+				Console.SetBufferSize(14, 10);
 			Console.BackgroundColor = BackgroundColor;
 			Console.Clear();
 			// The cursor thread starts only after the console is set up; the thread is not a
 			// background thread, so it keeps the process alive.
 			new System.Threading.Thread(CurrsorControl).Start();
+		}
+		
+		public static int SelectedX = -1, SelectedY = -1;
+		public static bool last_enter_pressed = false;
+		
+		/// <summary>
+		/// True once for each press of Enter, the way CurrsorControl counts the arrows.
+		/// </summary>
+		public static bool EnterPressed()
+		{
+			var pressed = GetKeyState(13) >> 7 == 1;
+			var result = pressed && !last_enter_pressed;
+			last_enter_pressed = pressed;
+			return result;
+		}
+		
+		/// <summary>
+		/// Plays the selected piece's legal move that marks the cursor square, or else selects the
+		/// piece of the side to move under the cursor; the four promotions of a pawn wait for the
+		/// Q, R, B or N key.
+		/// </summary>
+		public static void OnEnter(BoardData.Board b)
+		{
+			var moves = SelectedX == -1 ? new List<BoardData.Move>() :
+				(from m in b.GetAllMoves((sbyte)SelectedX, (sbyte)SelectedY)
+				 where m.CompletelyLegal(b) && GetColoredTiles(m).Any(t => t.Item1 == CursorX && t.Item2 == CursorY)
+				 select m).ToList();
+			if (moves.Count > 0)
+			{
+				SelectedX = -1;
+				var move = moves.FirstOrDefault(m => !(m is BoardData_implementation______.Promotion));
+				while (move == null)
+				{
+					move = moves.FirstOrDefault(m => GetKeyState((byte)m.ToString().Last()) >> 7 == 1);
+					PABCSystem.PABCSystem.Sleep(10);
+				}
+				BoardData.BoardData.Log(move);
+				move.UseOn(b, true);
+			}
+			else if (b.Pieces[CursorX, CursorY] != -1 && b.IsWhite((sbyte)CursorX, (sbyte)CursorY) == b.white_move)
+			{
+				SelectedX = CursorX;
+				SelectedY = CursorY;
+			}
+			else
+				SelectedX = -1;
+		}
+		
+		public static void Main()
+		{
+			PABCSystem_implementation______.PABCSystem_implementation______.__InitModule();
+			PABCExtensions_implementation______.PABCExtensions_implementation______.InitializeModule();
+			BoardData_implementation______.BoardData_implementation______.DeleteLogFiles();
+			InitializeConsole();
+			var board = BoardData.Board.GetStartBoard();
+			string result;
+			try
+			{
+				while (true)
+				{
+					GData.GData.DrawBoard(board);
+					PABCSystem.PABCSystem.Sleep(20);
+					if (EnterPressed())
+						OnEnter(board);
+				}
+			}
+			catch (BoardData_implementation______.MateGE e)
+			{
+				result = e.white_won ? "1-0" : "0-1";
+			}
+			catch (BoardData_implementation______.DrawGE)
+			{
+				result = "1/2";
+			}
+			catch (Exception e)
+			{
+				new BoardData_implementation______.ErrorLogger(new object[] { e }).WriteErrorLog();
+				Environment.Exit(1);
+				return;
+			}
+			GData.GData.DrawBoard(board);
+			Console.SetCursorPosition(11, 0);
+			Console.BackgroundColor = BackgroundColor;
+			Console.Write(result);
+			while (!EnterPressed())
+				PABCSystem.PABCSystem.Sleep(20);
+			PABCSystem_implementation______.PABCSystem_implementation______.FinalizeModule();
+			Environment.Exit(0);
 		}
 	}
 	

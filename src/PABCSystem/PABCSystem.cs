@@ -156,6 +156,10 @@ namespace PABCSystem
             Array.Copy(a, res, a.Length);
             return res;
         }
+        public static unsafe string PointerToString(void* p)
+        {
+            return "$" + ((long)p).ToString("X");
+        }
         public static Int32 Abs(Int32 x)
         {
             return Math.Abs(x);
@@ -910,8 +914,8 @@ namespace GData
                         Console.Write(' ');
                     else
                     {
-                        // Codes 0 to 5 are written in black text and codes 6 to 11 in white.
-                        Console.ForegroundColor = ((b.Pieces[cell.x, cell.Row.y] / 6 == 0) ? ConsoleColor.Black : ConsoleColor.White);
+                        // Codes 0 to 5 are written in white text and codes 6 to 11 in black.
+                        Console.ForegroundColor = ((b.Pieces[cell.x, cell.Row.y] / 6 == 0) ? ConsoleColor.White : ConsoleColor.Black);
                         // % 6 folds both colours onto the W constants.
                         switch (b.Pieces[cell.x, cell.Row.y] % 6)
                         {

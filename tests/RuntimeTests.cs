@@ -19,6 +19,19 @@ namespace Chess.Tests
 			var entry = lines[1].Split('|');
 			Assert.Equal("boom5", entry[1]);
 			Assert.True(DateTime.TryParse(entry[0], out _), entry[0]);
+			
+			for (int i = 0; i < 50; i++)
+				BoardData.BoardData.SaveError("quick", i);
+			for (int wait = 0; wait < 100 && File.ReadAllLines("Errors.txt").Length < 52; wait++)
+				System.Threading.Thread.Sleep(50);
+			Assert.Equal(52, File.ReadAllLines("Errors.txt").Length);
+		}
+		
+		[Fact]
+		public void CopyAndConvertElemKeepValuesAtTheIntegerLimits()
+		{
+			Assert.Equal("hess", PABCSystem.PABCSystem.Copy("chess", 2, int.MaxValue));
+			Assert.Equal(-3000000000L, Impl.convert_elem(-3000000000L));
 		}
 		
 		[Fact]

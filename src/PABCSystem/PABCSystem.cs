@@ -203,7 +203,7 @@ namespace PABCSystem
             }
             else
             {
-                if ((index + count - 1) > s.Length) count = s.Length - index + 1;
+                if (count > s.Length - index + 1) count = s.Length - index + 1;
                 res = s.Substring(index - 1, count);
             }
             return res;
@@ -602,7 +602,7 @@ namespace PABCSystem_implementation______
                 case TypeCode.Int64:
                     {
                         var x = (Int64)obj;
-                        if (x <= Int32.MaxValue) return (Int32)x;
+                        if (x >= Int32.MinValue && x <= Int32.MaxValue) return (Int32)x;
                         else
                             return obj;
                     }
@@ -802,11 +802,13 @@ namespace BoardData
         /// </summary>
         public static void WriteToFile(string name, params object[] obj)
         {
-            File.AppendAllText(name, string.Join("", PABCSystem_implementation______.PABCSystem_implementation______.ConvertAll(obj,
-                x => BoardData_implementation______.BoardData_implementation______.ObjectToText(x)))
-                + "\r" + "\n"
-                );
+            lock (FileLock)
+                File.AppendAllText(name, string.Join("", PABCSystem_implementation______.PABCSystem_implementation______.ConvertAll(obj,
+                    x => BoardData_implementation______.BoardData_implementation______.ObjectToText(x)))
+                    + "\r" + "\n"
+                    );
         }
+        private static readonly object FileLock = new object();
         public static void SaveError(params object[] obj)
         {
             // The write runs on its own thread, so the caller does not wait. Lines from several

@@ -41,8 +41,8 @@ namespace BoardData_implementation______
 			if (!File.Exists("Errors.txt"))
 				BoardData.BoardData.WriteToFile("Errors.txt", "Started|", BoardData_implementation______.StartTime);
 			
-			// Retries until the entry is written; every exception is swallowed, so a write that
-			// never succeeds keeps this loop running.
+			// Tries the write up to ten times; the last failure reaches the caller.
+			int attempts = 0;
 			while (true)
 			{
 				try
@@ -50,7 +50,7 @@ namespace BoardData_implementation______
 					BoardData.BoardData.WriteToFile("Errors.txt", new object[] { DateTime.Now, '|' }.Concat(obj).ToArray());
 					break;
 				}
-				catch (Exception)
+				catch (Exception) when (++attempts < 10)
 				{
 				}
 			}

@@ -204,9 +204,7 @@ namespace BoardData_implementation______
                             // Each candidate is played on a copy so the real board is left
                             // unchanged. A move is yielded only if the mover's own king is not
                             // attacked afterwards.
-                            BoardData.Board copy = board.Copy();
-                            move.UseOn(copy, false);
-                            if (!(board.white_move ? copy.WKingUnderAttack() : copy.BKingUnderAttack()))
+                            if (move.CompletelyLegal(board))
                             {
                                 current = move;
                                 // A non-zero state stops the next call from resetting x, y and

@@ -686,7 +686,7 @@ namespace BoardData
 				case 4:
 					return GetAllMovesForRook(x, y);
 				case 5:
-					return new PawnMoveEnumerator { cm = x, cn = y, co = this };
+					return new PawnMoveEnumerator { startX = x, startY = y, board = this };
 			}
 			
 			// Reached for an empty square, since -1 % 6 is -1 and matches no case.

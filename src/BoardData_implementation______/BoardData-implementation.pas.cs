@@ -4,13 +4,13 @@ namespace BoardData_implementation______
 {
 	public partial class PawnMoveEnumerator : System.Collections.Generic.IEnumerable<BoardData.Move>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<BoardData.Move>
 	{
-	internal sbyte cm, cn;
-	internal BoardData.Board co;
-	internal int cp;
-	internal BoardData.Move cq;
-	internal sbyte bt, bu;
-	internal bool bv;
-	internal int cg;
+	internal sbyte startX, startY;
+	internal BoardData.Board board;
+	internal int state;
+	internal BoardData.Move current;
+	internal sbyte y, x;
+	internal bool isBlack;
+	internal int nextY;
 	
 	public void Initialize()
 	{}
@@ -24,100 +24,100 @@ namespace BoardData_implementation______
 	{}
 	
 	/// <summary>
-	/// Lazy pawn move list; cp records the last step that produced a move, so each call resumes
+	/// Lazy pawn move list; state records the last step that produced a move, so each call resumes
 	/// after it.
 	/// </summary>
 	public bool MoveNext()
 	{
 		// Cases 1 to 3 and 5 to 7 give the other three promotion pieces in turn; 4 and 8 end the
 		// sequence, so a promoting pawn yields no push or capture.
-		switch(cp)
+		switch(state)
 		{
 			case 1:
-				cq = new Promotion(bu, 7, 9);
-				cp = 2;
+				current = new Promotion(x, 7, 9);
+				state = 2;
 				return true;
 			case 2:
-				cq = new Promotion(bu, 7, 8);
-				cp = 3;
+				current = new Promotion(x, 7, 8);
+				state = 3;
 				return true;
 			case 3:
-				cq = new Promotion(bu, 7, 7);
-				cp = 4;
+				current = new Promotion(x, 7, 7);
+				state = 4;
 				return true;
 			case 5:
-				cq = new Promotion(bu, 0, 3);
-				cp = 6;
+				current = new Promotion(x, 0, 3);
+				state = 6;
 				return true;
 			case 6:
-				cq = new Promotion(bu, 0, 2);
-				cp = 7;
+				current = new Promotion(x, 0, 2);
+				state = 7;
 				return true;
 			case 7:
-				cq = new Promotion(bu, 0, 1);
-				cp = 8;
+				current = new Promotion(x, 0, 1);
+				state = 8;
 				return true;
 			case 4:
 			case 8:
 				return false;
 		}
-		if(cp == 0)
+		if(state == 0)
 		{
-			bt = cn;
-			bu = cm;
-			bv = co.IsBlack(bu, bt);
+			y = startY;
+			x = startX;
+			isBlack = board.IsBlack(x, y);
 			// A black pawn on row 7 or a white pawn on row 0 only promotes; the last argument
 			// picks the piece, for example 10 down to 7 for black.
-			if(bv && bt == 7)
+			if(isBlack && y == 7)
 			{
-				cq = new Promotion(bu, 7, 10);
-				cp = 1;
+				current = new Promotion(x, 7, 10);
+				state = 1;
 				return true;
 			}
-			if(!bv && bt == 0)
+			if(!isBlack && y == 0)
 			{
-				cq = new Promotion(bu, 0, 4);
-				cp = 5;
+				current = new Promotion(x, 0, 4);
+				state = 5;
 				return true;
 			}
-			// White moves toward row 0 and black toward row 7; cg is the row one step ahead, and
+			// White moves toward row 0 and black toward row 7; nextY is the row one step ahead, and
 			// later steps reuse it for captures.
-			cg = !bv ? bt - 1 : bt + 1;
-			if(co.Pieces[bu, cg] == -1)
+			nextY = !isBlack ? y - 1 : y + 1;
+			if(board.Pieces[x, nextY] == -1)
 			{
-				cq = new SimpleMove(bu, bt, bu, (sbyte)cg);
-				cp = 9;
+				current = new SimpleMove(x, y, x, (sbyte)nextY);
+				state = 9;
 				return true;
 			}
 		}
-		// A double step is tried only after the single step succeeded (cp 9), so a blocked pawn
+		// A double step is tried only after the single step succeeded (state 9), so a blocked pawn
 		// never jumps.
-		if(cp == 9 && (!bv ? bt == 6 : bt == 1) && co.Pieces[bu, !bv ? bt - 2 : bt + 2] == -1)
+		if(state == 9 && (!isBlack ? y == 6 : y == 1) && board.Pieces[x, !isBlack ? y - 2 : y + 2] == -1)
 		{
-			cq = new SimpleMove(bu, bt, bu, (sbyte)(!bv ? bt - 2 : bt + 2));
-			cp = 10;
+			current = new SimpleMove(x, y, x, (sbyte)(!isBlack ? y - 2 : y + 2));
+			state = 10;
 			return true;
 		}
-		// A diagonal capture needs an opponent piece on the neighbouring file; bu >= 1 and bu <= 6
+		// A diagonal capture needs an opponent piece on the neighbouring file; x >= 1 and x <= 6
 		// keep the index on the board.
-		if(cp <= 10 && bu >= 1 && co.Pieces[bu - 1, cg] != -1 && bv != co.IsBlack((sbyte)(bu - 1), (sbyte)cg))
+		if(state <= 10 && x >= 1 && board.Pieces[x - 1, nextY] != -1 && isBlack != board.IsBlack((sbyte)(x - 1), (sbyte)nextY))
 		{
-			cq = new SimpleMove(bu, bt, (sbyte)(bu - 1), (sbyte)cg);
-			cp = 11;
+			current = new SimpleMove(x, y, (sbyte)(x - 1), (sbyte)nextY);
+			state = 11;
 			return true;
 		}
-		if(cp <= 11 && bu <= 6 && co.Pieces[bu + 1, cg] != -1 && bv != co.IsBlack((sbyte)(bu + 1), (sbyte)cg))
+		if(state <= 11 && x <= 6 && board.Pieces[x + 1, nextY] != -1 && isBlack != board.IsBlack((sbyte)(x + 1), (sbyte)nextY))
 		{
-			cq = new SimpleMove(bu, bt, (sbyte)(bu + 1), (sbyte)cg);
-			cp = 12;
+			current = new SimpleMove(x, y, (sbyte)(x + 1), (sbyte)nextY);
+			state = 12;
 			return true;
 		}
 		// En passant needs the pawn on its fifth rank (row 3 for white, row 4 for black) and an en
 		// passant file next to it, e.g. file 4 from a pawn on file 3 or 5.
-		if(cp <= 12 && (!bv ? bt == 3 : bt == 4) && co.EnPassantFile.HasValue && PABCSystem.PABCSystem.Abs(co.EnPassantFile.Value - bu) == 1)
+		if(state <= 12 && (!isBlack ? y == 3 : y == 4) && board.EnPassantFile.HasValue && PABCSystem.PABCSystem.Abs(board.EnPassantFile.Value - x) == 1)
 		{
-			cq = new EnPassant(bu, bt, co.EnPassantFile.Value, (sbyte)cg);
-			cp = 13;
+			current = new EnPassant(x, y, board.EnPassantFile.Value, (sbyte)nextY);
+			state = 13;
 			return true;
 		}
 		return false;
@@ -125,7 +125,7 @@ namespace BoardData_implementation______
 	
 	object System.Collections.IEnumerator.Current
 	{
-		get { return cq; }
+		get { return current; }
 	}
 	
 	/// <summary>
@@ -134,28 +134,28 @@ namespace BoardData_implementation______
 	/// </summary>
 	public System.Collections.IEnumerator GetEnumerator()
 	{
-		if(cp == 0)
+		if(state == 0)
 			return this;
 		var clone = new PawnMoveEnumerator();
-		clone.cm = cm;
-		clone.cn = cn;
-		clone.co = co;
+		clone.startX = startX;
+		clone.startY = startY;
+		clone.board = board;
 		return clone;
 	}
 	
 	public BoardData.Move Current
 	{
-		get { return cq; }
+		get { return current; }
 	}
 	
 	System.Collections.Generic.IEnumerator<BoardData.Move> System.Collections.Generic.IEnumerable<BoardData.Move>.GetEnumerator()
 	{
-		if(cp == 0)
+		if(state == 0)
 			return this;
 		var clone = new PawnMoveEnumerator();
-		clone.cm = cm;
-		clone.cn = cn;
-		clone.co = co;
+		clone.startX = startX;
+		clone.startY = startY;
+		clone.board = board;
 		return clone;
 	}
 	
@@ -165,20 +165,20 @@ namespace BoardData_implementation______
 	
 	public partial class RookMoveEnumerator : System.Collections.Generic.IEnumerable<BoardData.Move>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<BoardData.Move>
 	{
-	internal sbyte dh, di;
-	internal BoardData.Board dj;
-	internal int dk;
-	internal BoardData.Move dl;
-	internal sbyte cs, ct;
-	internal bool cu;
-	internal int cv;
-	internal bool cw;
-	internal int cy;
-	internal bool cz;
-	internal int db;
-	internal bool dc;
-	internal int de;
-	internal bool df;
+	internal sbyte startX, startY;
+	internal BoardData.Board board;
+	internal int state;
+	internal BoardData.Move current;
+	internal sbyte y, x;
+	internal bool isWhite;
+	internal int leftX;
+	internal bool leftBlocked;
+	internal int rightX;
+	internal bool rightBlocked;
+	internal int upY;
+	internal bool upBlocked;
+	internal int downY;
+	internal bool downBlocked;
 	
 	public void Initialize()
 	{}
@@ -192,106 +192,106 @@ namespace BoardData_implementation______
 	{}
 	
 	/// <summary>
-	/// Walks four rays in order: down ct, up ct, down cs, up cs. dk is the ray that produced the
-	/// last move, and a flag records whether that ray hit a piece.
+	/// Walks four rays in order: left, right, up (toward row 0) and down. state is the ray that
+	/// produced the last move, and a flag records whether that ray hit a piece.
 	/// </summary>
 	public bool MoveNext()
 	{
 		bool check;
-		if(dk == 0)
+		if(state == 0)
 		{
-			cs = di;
-			ct = dh;
-			cu = dj.IsWhite(ct, cs);
-			cv = ct - 1;
+			y = startY;
+			x = startX;
+			isWhite = board.IsWhite(x, y);
+			leftX = x - 1;
 			check = true;
 		}
-		else if(dk == 1)
+		else if(state == 1)
 		{
 			// Continues along the ray only if the last square was empty; a capture ends the ray.
-			check = !cw;
+			check = !leftBlocked;
 			if(check)
-				cv--;
+				leftX--;
 		}
 		else
 			check = false;
-		if(check && cv >= 0)
+		if(check && leftX >= 0)
 		{
-			cw = dj.Pieces[cv, cs] != -1;
+			leftBlocked = board.Pieces[leftX, y] != -1;
 			// An occupied square is yielded only when it holds an opponent piece, since the
 			// mover's colour is compared with the occupant's.
-			if(!cw || cu == dj.IsBlack((sbyte)cv, cs))
+			if(!leftBlocked || isWhite == board.IsBlack((sbyte)leftX, y))
 			{
-				dl = new SimpleMove(ct, cs, (sbyte)cv, cs);
-				dk = 1;
+				current = new SimpleMove(x, y, (sbyte)leftX, y);
+				state = 1;
 				return true;
 			}
 		}
-		if(dk <= 1)
+		if(state <= 1)
 		{
-			cy = ct + 1;
+			rightX = x + 1;
 			check = true;
 		}
-		else if(dk == 2)
+		else if(state == 2)
 		{
-			check = !cz;
+			check = !rightBlocked;
 			if(check)
-				cy++;
+				rightX++;
 		}
 		else
 			check = false;
-		if(check && cy <= 7)
+		if(check && rightX <= 7)
 		{
-			cz = dj.Pieces[cy, cs] != -1;
-			if(!cz || cu == dj.IsBlack((sbyte)cy, cs))
+			rightBlocked = board.Pieces[rightX, y] != -1;
+			if(!rightBlocked || isWhite == board.IsBlack((sbyte)rightX, y))
 			{
-				dl = new SimpleMove(ct, cs, (sbyte)cy, cs);
-				dk = 2;
+				current = new SimpleMove(x, y, (sbyte)rightX, y);
+				state = 2;
 				return true;
 			}
 		}
-		if(dk <= 2)
+		if(state <= 2)
 		{
-			db = cs - 1;
+			upY = y - 1;
 			check = true;
 		}
-		else if(dk == 3)
+		else if(state == 3)
 		{
-			check = !dc;
+			check = !upBlocked;
 			if(check)
-				db--;
+				upY--;
 		}
 		else
 			check = false;
-		if(check && db >= 0)
+		if(check && upY >= 0)
 		{
-			dc = dj.Pieces[ct, db] != -1;
-			if(!dc || cu == dj.IsBlack(ct, (sbyte)db))
+			upBlocked = board.Pieces[x, upY] != -1;
+			if(!upBlocked || isWhite == board.IsBlack(x, (sbyte)upY))
 			{
-				dl = new SimpleMove(ct, cs, ct, (sbyte)db);
-				dk = 3;
+				current = new SimpleMove(x, y, x, (sbyte)upY);
+				state = 3;
 				return true;
 			}
 		}
-		// Here dk can only be 3 or 4, so the final else continues the last ray.
-		if(dk <= 3)
+		// Here state can only be 3 or 4, so the final else continues the last ray.
+		if(state <= 3)
 		{
-			de = cs + 1;
+			downY = y + 1;
 			check = true;
 		}
 		else
 		{
-			check = !df;
+			check = !downBlocked;
 			if(check)
-				de++;
+				downY++;
 		}
-		if(check && de <= 7)
+		if(check && downY <= 7)
 		{
-			df = dj.Pieces[ct, de] != -1;
-			if(!df || cu == dj.IsBlack(ct, (sbyte)de))
+			downBlocked = board.Pieces[x, downY] != -1;
+			if(!downBlocked || isWhite == board.IsBlack(x, (sbyte)downY))
 			{
-				dl = new SimpleMove(ct, cs, ct, (sbyte)de);
-				dk = 4;
+				current = new SimpleMove(x, y, x, (sbyte)downY);
+				state = 4;
 				return true;
 			}
 		}
@@ -300,33 +300,33 @@ namespace BoardData_implementation______
 	
 	object System.Collections.IEnumerator.Current
 	{
-		get { return dl; }
+		get { return current; }
 	}
 	
 	public System.Collections.IEnumerator GetEnumerator()
 	{
-		if(dk == 0)
+		if(state == 0)
 			return this;
 		var clone = new RookMoveEnumerator();
-		clone.dh = dh;
-		clone.di = di;
-		clone.dj = dj;
+		clone.startX = startX;
+		clone.startY = startY;
+		clone.board = board;
 		return clone;
 	}
 	
 	public BoardData.Move Current
 	{
-		get { return dl; }
+		get { return current; }
 	}
 	
 	System.Collections.Generic.IEnumerator<BoardData.Move> System.Collections.Generic.IEnumerable<BoardData.Move>.GetEnumerator()
 	{
-		if(dk == 0)
+		if(state == 0)
 			return this;
 		var clone = new RookMoveEnumerator();
-		clone.dh = dh;
-		clone.di = di;
-		clone.dj = dj;
+		clone.startX = startX;
+		clone.startY = startY;
+		clone.board = board;
 		return clone;
 	}
 	
@@ -336,12 +336,12 @@ namespace BoardData_implementation______
 	
 	public partial class KnightMoveEnumerator : System.Collections.Generic.IEnumerable<BoardData.Move>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<BoardData.Move>
 	{
-	internal sbyte dz, ea;
-	internal BoardData.Board eb;
-	internal int ec;
-	internal BoardData.Move ed;
-	internal sbyte dn, dp;
-	internal bool dq;
+	internal sbyte startX, startY;
+	internal BoardData.Board board;
+	internal int state;
+	internal BoardData.Move current;
+	internal sbyte y, x;
+	internal bool isWhite;
 	
 	public void Initialize()
 	{}
@@ -355,64 +355,64 @@ namespace BoardData_implementation______
 	{}
 	
 	/// <summary>
-	/// Tries eight knight jumps in a fixed order; ec is the last jump made, and each range check
-	/// keeps the two offsets on the board, for example dn &lt;= 5 allows dn + 2.
+	/// Tries eight knight jumps in a fixed order; state is the last jump made, and each range check
+	/// keeps the two offsets on the board, for example y &lt;= 5 allows y + 2.
 	/// </summary>
 	public bool MoveNext()
 	{
-		if(ec == 0)
+		if(state == 0)
 		{
-			dn = ea;
-			dp = dz;
-			dq = eb.IsWhite(dp, dn);
+			y = startY;
+			x = startX;
+			isWhite = board.IsWhite(x, y);
 			// A target qualifies when it is empty or holds an opponent piece.
-			if(dp <= 6 && dn <= 5 && (eb.Pieces[dp + 1, dn + 2] == -1 || dq == eb.IsBlack((sbyte)(dp + 1), (sbyte)(dn + 2))))
+			if(x <= 6 && y <= 5 && (board.Pieces[x + 1, y + 2] == -1 || isWhite == board.IsBlack((sbyte)(x + 1), (sbyte)(y + 2))))
 			{
-				ed = new SimpleMove(dp, dn, (sbyte)(dp + 1), (sbyte)(dn + 2));
-				ec = 1;
+				current = new SimpleMove(x, y, (sbyte)(x + 1), (sbyte)(y + 2));
+				state = 1;
 				return true;
 			}
 		}
-		if(ec <= 1 && dp <= 6 && dn >= 2 && (eb.Pieces[dp + 1, dn - 2] == -1 || dq == eb.IsBlack((sbyte)(dp + 1), (sbyte)(dn - 2))))
+		if(state <= 1 && x <= 6 && y >= 2 && (board.Pieces[x + 1, y - 2] == -1 || isWhite == board.IsBlack((sbyte)(x + 1), (sbyte)(y - 2))))
 		{
-			ed = new SimpleMove(dp, dn, (sbyte)(dp + 1), (sbyte)(dn - 2));
-			ec = 2;
+			current = new SimpleMove(x, y, (sbyte)(x + 1), (sbyte)(y - 2));
+			state = 2;
 			return true;
 		}
-		if(ec <= 2 && dp >= 1 && dn >= 2 && (eb.Pieces[dp - 1, dn - 2] == -1 || dq == eb.IsBlack((sbyte)(dp - 1), (sbyte)(dn - 2))))
+		if(state <= 2 && x >= 1 && y >= 2 && (board.Pieces[x - 1, y - 2] == -1 || isWhite == board.IsBlack((sbyte)(x - 1), (sbyte)(y - 2))))
 		{
-			ed = new SimpleMove(dp, dn, (sbyte)(dp - 1), (sbyte)(dn - 2));
-			ec = 3;
+			current = new SimpleMove(x, y, (sbyte)(x - 1), (sbyte)(y - 2));
+			state = 3;
 			return true;
 		}
-		if(ec <= 3 && dp >= 1 && dn <= 5 && (eb.Pieces[dp - 1, dn + 2] == -1 || dq == eb.IsBlack((sbyte)(dp - 1), (sbyte)(dn + 2))))
+		if(state <= 3 && x >= 1 && y <= 5 && (board.Pieces[x - 1, y + 2] == -1 || isWhite == board.IsBlack((sbyte)(x - 1), (sbyte)(y + 2))))
 		{
-			ed = new SimpleMove(dp, dn, (sbyte)(dp - 1), (sbyte)(dn + 2));
-			ec = 4;
+			current = new SimpleMove(x, y, (sbyte)(x - 1), (sbyte)(y + 2));
+			state = 4;
 			return true;
 		}
-		if(ec <= 4 && dp <= 5 && dn <= 6 && (eb.Pieces[dp + 2, dn + 1] == -1 || dq == eb.IsBlack((sbyte)(dp + 2), (sbyte)(dn + 1))))
+		if(state <= 4 && x <= 5 && y <= 6 && (board.Pieces[x + 2, y + 1] == -1 || isWhite == board.IsBlack((sbyte)(x + 2), (sbyte)(y + 1))))
 		{
-			ed = new SimpleMove(dp, dn, (sbyte)(dp + 2), (sbyte)(dn + 1));
-			ec = 5;
+			current = new SimpleMove(x, y, (sbyte)(x + 2), (sbyte)(y + 1));
+			state = 5;
 			return true;
 		}
-		if(ec <= 5 && dp <= 5 && dn >= 1 && (eb.Pieces[dp + 2, dn - 1] == -1 || dq == eb.IsBlack((sbyte)(dp + 2), (sbyte)(dn - 1))))
+		if(state <= 5 && x <= 5 && y >= 1 && (board.Pieces[x + 2, y - 1] == -1 || isWhite == board.IsBlack((sbyte)(x + 2), (sbyte)(y - 1))))
 		{
-			ed = new SimpleMove(dp, dn, (sbyte)(dp + 2), (sbyte)(dn - 1));
-			ec = 6;
+			current = new SimpleMove(x, y, (sbyte)(x + 2), (sbyte)(y - 1));
+			state = 6;
 			return true;
 		}
-		if(ec <= 6 && dp >= 2 && dn >= 1 && (eb.Pieces[dp - 2, dn - 1] == -1 || dq == eb.IsBlack((sbyte)(dp - 2), (sbyte)(dn - 1))))
+		if(state <= 6 && x >= 2 && y >= 1 && (board.Pieces[x - 2, y - 1] == -1 || isWhite == board.IsBlack((sbyte)(x - 2), (sbyte)(y - 1))))
 		{
-			ed = new SimpleMove(dp, dn, (sbyte)(dp - 2), (sbyte)(dn - 1));
-			ec = 7;
+			current = new SimpleMove(x, y, (sbyte)(x - 2), (sbyte)(y - 1));
+			state = 7;
 			return true;
 		}
-		if(ec <= 7 && dp >= 2 && dn <= 6 && (eb.Pieces[dp - 2, dn + 1] == -1 || dq == eb.IsBlack((sbyte)(dp - 2), (sbyte)(dn + 1))))
+		if(state <= 7 && x >= 2 && y <= 6 && (board.Pieces[x - 2, y + 1] == -1 || isWhite == board.IsBlack((sbyte)(x - 2), (sbyte)(y + 1))))
 		{
-			ed = new SimpleMove(dp, dn, (sbyte)(dp - 2), (sbyte)(dn + 1));
-			ec = 8;
+			current = new SimpleMove(x, y, (sbyte)(x - 2), (sbyte)(y + 1));
+			state = 8;
 			return true;
 		}
 		return false;
@@ -420,33 +420,33 @@ namespace BoardData_implementation______
 	
 	object System.Collections.IEnumerator.Current
 	{
-		get { return ed; }
+		get { return current; }
 	}
 	
 	public System.Collections.IEnumerator GetEnumerator()
 	{
-		if(ec == 0)
+		if(state == 0)
 			return this;
 		var clone = new KnightMoveEnumerator();
-		clone.dz = dz;
-		clone.ea = ea;
-		clone.eb = eb;
+		clone.startX = startX;
+		clone.startY = startY;
+		clone.board = board;
 		return clone;
 	}
 	
 	public BoardData.Move Current
 	{
-		get { return ed; }
+		get { return current; }
 	}
 	
 	System.Collections.Generic.IEnumerator<BoardData.Move> System.Collections.Generic.IEnumerable<BoardData.Move>.GetEnumerator()
 	{
-		if(ec == 0)
+		if(state == 0)
 			return this;
 		var clone = new KnightMoveEnumerator();
-		clone.dz = dz;
-		clone.ea = ea;
-		clone.eb = eb;
+		clone.startX = startX;
+		clone.startY = startY;
+		clone.board = board;
 		return clone;
 	}
 	
@@ -456,14 +456,14 @@ namespace BoardData_implementation______
 	
 	public partial class BishopMoveEnumerator : System.Collections.Generic.IEnumerable<BoardData.Move>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<BoardData.Move>
 	{
-	internal sbyte et, eu;
-	internal BoardData.Board ev;
-	internal int ew;
-	internal BoardData.Move ex;
-	internal sbyte ef, eg;
-	internal bool eh;
-	internal sbyte ei, ej;
-	internal bool ek, em, eo, er;
+	internal sbyte startX, startY;
+	internal BoardData.Board board;
+	internal int state;
+	internal BoardData.Move current;
+	internal sbyte y, x;
+	internal bool isWhite;
+	internal sbyte tx, ty;
+	internal bool downRightBlocked, upRightBlocked, upLeftBlocked, downLeftBlocked;
 	
 	public void Initialize()
 	{}
@@ -477,103 +477,103 @@ namespace BoardData_implementation______
 	{}
 	
 	/// <summary>
-	/// Four diagonals, each starting from the origin square; ew records the diagonal that produced
+	/// Four diagonals, each starting from the origin square; state records the diagonal that produced
 	/// the last move, and a flag stops the walk after a capture.
 	/// </summary>
 	public bool MoveNext()
 	{
 		bool check;
-		if(ew == 0)
+		if(state == 0)
 		{
-			ef = eu;
-			eg = et;
-			eh = ev.IsWhite(eg, ef);
-			ei = eg;
-			ej = ef;
+			y = startY;
+			x = startX;
+			isWhite = board.IsWhite(x, y);
+			tx = x;
+			ty = y;
 			check = true;
 		}
 		else
-			check = ew == 1 && !ek;
+			check = state == 1 && !downRightBlocked;
 		if(check)
 		{
-			ei++;
-			ej++;
-			if(ei <= 7 && ej <= 7)
+			tx++;
+			ty++;
+			if(tx <= 7 && ty <= 7)
 			{
-				ek = ev.Pieces[ei, ej] != -1;
-				if(!ek || eh == ev.IsBlack(ei, ej))
+				downRightBlocked = board.Pieces[tx, ty] != -1;
+				if(!downRightBlocked || isWhite == board.IsBlack(tx, ty))
 				{
-					ex = new SimpleMove(eg, ef, ei, ej);
-					ew = 1;
+					current = new SimpleMove(x, y, tx, ty);
+					state = 1;
 					return true;
 				}
 			}
 		}
-		if(ew <= 1)
+		if(state <= 1)
 		{
-			ei = eg;
-			ej = ef;
+			tx = x;
+			ty = y;
 			check = true;
 		}
 		else
-			check = ew == 2 && !em;
+			check = state == 2 && !upRightBlocked;
 		if(check)
 		{
-			ei++;
-			ej--;
-			if(ei <= 7 && ej >= 0)
+			tx++;
+			ty--;
+			if(tx <= 7 && ty >= 0)
 			{
-				em = ev.Pieces[ei, ej] != -1;
-				if(!em || eh == ev.IsBlack(ei, ej))
+				upRightBlocked = board.Pieces[tx, ty] != -1;
+				if(!upRightBlocked || isWhite == board.IsBlack(tx, ty))
 				{
-					ex = new SimpleMove(eg, ef, ei, ej);
-					ew = 2;
+					current = new SimpleMove(x, y, tx, ty);
+					state = 2;
 					return true;
 				}
 			}
 		}
-		if(ew <= 2)
+		if(state <= 2)
 		{
-			ei = eg;
-			ej = ef;
+			tx = x;
+			ty = y;
 			check = true;
 		}
 		else
-			check = ew == 3 && !eo;
+			check = state == 3 && !upLeftBlocked;
 		if(check)
 		{
-			ei--;
-			ej--;
-			if(ei >= 0 && ej >= 0)
+			tx--;
+			ty--;
+			if(tx >= 0 && ty >= 0)
 			{
-				eo = ev.Pieces[ei, ej] != -1;
-				if(!eo || eh == ev.IsBlack(ei, ej))
+				upLeftBlocked = board.Pieces[tx, ty] != -1;
+				if(!upLeftBlocked || isWhite == board.IsBlack(tx, ty))
 				{
-					ex = new SimpleMove(eg, ef, ei, ej);
-					ew = 3;
+					current = new SimpleMove(x, y, tx, ty);
+					state = 3;
 					return true;
 				}
 			}
 		}
-		if(ew <= 3)
+		if(state <= 3)
 		{
-			ei = eg;
-			ej = ef;
+			tx = x;
+			ty = y;
 			check = true;
 		}
 		else
-			check = !er;
+			check = !downLeftBlocked;
 		if(check)
 		{
-			ei--;
-			ej++;
-			if(ei >= 0 && ej <= 7)
+			tx--;
+			ty++;
+			if(tx >= 0 && ty <= 7)
 			{
-				er = ev.Pieces[ei, ej] != -1;
-				if(!er || eh == ev.IsBlack(ei, ej))
+				downLeftBlocked = board.Pieces[tx, ty] != -1;
+				if(!downLeftBlocked || isWhite == board.IsBlack(tx, ty))
 				{
-					ex = new SimpleMove(eg, ef, ei, ej);
-					ew = 4;
+					current = new SimpleMove(x, y, tx, ty);
+					state = 4;
 					return true;
 				}
 			}
@@ -583,33 +583,33 @@ namespace BoardData_implementation______
 	
 	object System.Collections.IEnumerator.Current
 	{
-		get { return ex; }
+		get { return current; }
 	}
 	
 	public System.Collections.IEnumerator GetEnumerator()
 	{
-		if(ew == 0)
+		if(state == 0)
 			return this;
 		var clone = new BishopMoveEnumerator();
-		clone.et = et;
-		clone.eu = eu;
-		clone.ev = ev;
+		clone.startX = startX;
+		clone.startY = startY;
+		clone.board = board;
 		return clone;
 	}
 	
 	public BoardData.Move Current
 	{
-		get { return ex; }
+		get { return current; }
 	}
 	
 	System.Collections.Generic.IEnumerator<BoardData.Move> System.Collections.Generic.IEnumerable<BoardData.Move>.GetEnumerator()
 	{
-		if(ew == 0)
+		if(state == 0)
 			return this;
 		var clone = new BishopMoveEnumerator();
-		clone.et = et;
-		clone.eu = eu;
-		clone.ev = ev;
+		clone.startX = startX;
+		clone.startY = startY;
+		clone.board = board;
 		return clone;
 	}
 	

@@ -15,10 +15,10 @@ namespace BoardData
 	{
 		internal bool WhiteKingUnmoved;
 		internal bool WhiteLeftRookUnmoved;
-		internal bool wrro;
+		internal bool WhiteRightRookUnmoved;
 		internal bool BlackKingUnmoved;
-		internal bool blro;
-		internal bool brro;
+		internal bool BlackLeftRookUnmoved;
+		internal bool BlackRightRookUnmoved;
 		/// <summary>
 		/// Set only by a pawn's two-square advance and cleared at the start of every move, so it
 		/// lives for exactly one reply.
@@ -33,7 +33,7 @@ namespace BoardData
 		/// </summary>
 		public void ResetFlags()
 		{
-			WhiteKingUnmoved = WhiteLeftRookUnmoved = wrro = BlackKingUnmoved = blro = brro = true;
+			WhiteKingUnmoved = WhiteLeftRookUnmoved = WhiteRightRookUnmoved = BlackKingUnmoved = BlackLeftRookUnmoved = BlackRightRookUnmoved = true;
 			EnPassantFile = null;
 			white_move = true;
 		}
@@ -129,11 +129,11 @@ namespace BoardData
 			b.Pieces = (sbyte[,])PABCSystem.PABCSystem.Copy(Pieces);
 			
 			b.BlackKingUnmoved = BlackKingUnmoved;
-			b.blro = blro;
-			b.brro = brro;
+			b.BlackLeftRookUnmoved = BlackLeftRookUnmoved;
+			b.BlackRightRookUnmoved = BlackRightRookUnmoved;
 			b.WhiteKingUnmoved = WhiteKingUnmoved;
 			b.WhiteLeftRookUnmoved = WhiteLeftRookUnmoved;
-			b.wrro = wrro;
+			b.WhiteRightRookUnmoved = WhiteRightRookUnmoved;
 			b.EnPassantFile = this.EnPassantFile;
 			b.white_move = white_move;
 			

@@ -64,7 +64,7 @@ namespace BoardData_implementation______
                 case 9:
                     // Queen-side castling needs columns 1 to 3 empty. Columns 2, 3 and 4 must not
                     // be attacked, which covers the king's start, passed and landing squares.
-                    if (isBlack && board.BlackKingUnmoved && board.blro && board.Pieces[1, 0] == -1 && board.Pieces[2, 0] == -1 && board.Pieces[3, 0] == -1
+                    if (isBlack && board.BlackKingUnmoved && board.BlackLeftRookUnmoved && board.Pieces[1, 0] == -1 && board.Pieces[2, 0] == -1 && board.Pieces[3, 0] == -1
                         && !board.UnderAttack(2, 0, true) && !board.UnderAttack(3, 0, true) && !board.UnderAttack(4, 0, true))
                     {
                         current = new Castling(false, true);
@@ -74,7 +74,7 @@ namespace BoardData_implementation______
                 case 10:
                     // King-side castling needs columns 5 and 6 empty. Columns 4, 5 and 6 must not
                     // be attacked.
-                    if (isBlack && board.BlackKingUnmoved && board.brro && board.Pieces[6, 0] == -1 && board.Pieces[5, 0] == -1
+                    if (isBlack && board.BlackKingUnmoved && board.BlackRightRookUnmoved && board.Pieces[6, 0] == -1 && board.Pieces[5, 0] == -1
                         && !board.UnderAttack(6, 0, true) && !board.UnderAttack(5, 0, true) && !board.UnderAttack(4, 0, true))
                     {
                         current = new Castling(false, false);
@@ -90,7 +90,7 @@ namespace BoardData_implementation______
                     }
                     return false;
                 case 12:
-                    if (!isBlack && board.WhiteKingUnmoved && board.wrro && board.Pieces[6, 7] == -1 && board.Pieces[5, 7] == -1
+                    if (!isBlack && board.WhiteKingUnmoved && board.WhiteRightRookUnmoved && board.Pieces[6, 7] == -1 && board.Pieces[5, 7] == -1
                         && !board.UnderAttack(6, 7, false) && !board.UnderAttack(5, 7, false) && !board.UnderAttack(4, 7, false))
                     {
                         current = new Castling(true, false);

@@ -53,15 +53,15 @@ namespace BoardData_implementation______
 				if (fromX == 0)
 					b.WhiteLeftRookUnmoved = false;
 				else if (fromX == 7)
-					b.wrro = false;
+					b.WhiteRightRookUnmoved = false;
 			}
 			
 			else if (figure == 10 && fromY == 0)
 			{
 				if (fromX == 0)
-					b.blro = false;
+					b.BlackLeftRookUnmoved = false;
 				else if (fromX == 7)
-					b.brro = false;
+					b.BlackRightRookUnmoved = false;
 			}
 			
 			// Анпассан

@@ -12,7 +12,7 @@ namespace GData_implementation______
 		public const ConsoleColor FrameColor = ConsoleColor.DarkGray;
 		public const ConsoleColor WhitePieceColor = ConsoleColor.White;
 		public const ConsoleColor BlackPieceColor = ConsoleColor.Black;
-		public const ConsoleColor CurrsorColor = ConsoleColor.Cyan;
+		public const ConsoleColor CursorColor = ConsoleColor.Cyan;
 		public const ConsoleColor BackgroundColor = ConsoleColor.Gray;
 		
 		public static int CursorX = 0, CursorY = 0;
@@ -58,7 +58,7 @@ namespace GData_implementation______
 		/// Runs forever on its own thread; a key press moves the cursor only once, and the key must
 		/// be released before the next step.
 		/// </summary>
-		public static void CurrsorControl()
+		public static void CursorControl()
 		{
 			while(true)
 			{
@@ -103,14 +103,14 @@ namespace GData_implementation______
 			Console.Clear();
 			// The cursor thread starts only after the console is set up; the thread is not a
 			// background thread, so it keeps the process alive.
-			new System.Threading.Thread(CurrsorControl).Start();
+			new System.Threading.Thread(CursorControl).Start();
 		}
 		
 		public static int SelectedX = -1, SelectedY = -1;
 		public static bool last_enter_pressed = false;
 		
 		/// <summary>
-		/// True once for each press of Enter, the way CurrsorControl counts the arrows.
+		/// True once for each press of Enter, the way CursorControl counts the arrows.
 		/// </summary>
 		public static bool EnterPressed()
 		{

@@ -7,15 +7,15 @@ using GData;
 namespace BoardData_implementation______
 {
     /// <summary>
-    /// This move only overwrites the code at (x, y) with nft and moves nothing, so it acts on
+    /// This move only overwrites the code at (x, y) with piece and moves nothing, so it acts on
     /// whatever stands there.
     /// </summary>
     public class Promotion : BoardData.Move
     {
         internal sbyte x, y;
-        internal sbyte nft;
+        internal sbyte piece;
         public Promotion(sbyte fx, sbyte fy, sbyte fig)
-        { x = fx; y = fy; nft = fig; }
+        { x = fx; y = fy; piece = fig; }
         protected internal Promotion() { }
         /// <summary>
         /// StartMove runs before the board changes. FinishMove runs only when look_for_GE is true.
@@ -23,7 +23,7 @@ namespace BoardData_implementation______
         internal override void UseOn(BoardData.Board b, bool look_for_GE)
         {
             b.StartMove();
-            b.Pieces[x, y] = nft;
+            b.Pieces[x, y] = piece;
             if (look_for_GE) b.FinishMove();
         }
         public override string ToString()
@@ -34,7 +34,7 @@ namespace BoardData_implementation______
             PABCSystem.PABCSystem.StringDefaultPropertySet(ref str, 1, (char)('8' - y));
             // % 6 maps black codes onto the white ones, so a black queen (7) also prints Q. Other
             // kinds leave slot 3 blank. With x = 0, y = 0 and a queen, the result is "A8=Q".
-            switch (nft % 6)
+            switch (piece % 6)
             {
                 case BoardData.BoardData.WRook:
                     PABCSystem.PABCSystem.StringDefaultPropertySet(ref str, 3, 'R');

@@ -885,10 +885,10 @@ namespace GData
         public static void DrawBoard(BoardData.Board b)
         {
             var s = PABCSystem.PABCSystem.RepeatChar('█', 10);
-            var a = (b.Pieces[GData_implementation______.GData_implementation______.CursorX, GData_implementation______.GData_implementation______.CursorY] != BoardData.BoardData.Empty && b.white_move == b.IsWhite((sbyte)GData_implementation______.GData_implementation______.CursorX, (sbyte)GData_implementation______.GData_implementation______.CursorY)) ?
-                (from x in b.GetAllMoves((sbyte)GData_implementation______.GData_implementation______.CursorX, (sbyte)GData_implementation______.GData_implementation______.CursorY)
-                 from y in x.GetAllColoredTiles()
-                 select y).ToList() :
+            var tiles = (b.Pieces[GData_implementation______.GData_implementation______.CursorX, GData_implementation______.GData_implementation______.CursorY] != BoardData.BoardData.Empty && b.white_move == b.IsWhite((sbyte)GData_implementation______.GData_implementation______.CursorX, (sbyte)GData_implementation______.GData_implementation______.CursorY)) ?
+                (from move in b.GetAllMoves((sbyte)GData_implementation______.GData_implementation______.CursorX, (sbyte)GData_implementation______.GData_implementation______.CursorY)
+                 from tile in move.GetAllColoredTiles()
+                 select tile).ToList() :
                 new List<Tuple<int, int, byte>>();
             Console.SetCursorPosition(0, 0);
             Console.ForegroundColor = ConsoleColor.DarkGray;
@@ -910,8 +910,8 @@ namespace GData
                     // The cursor cell is always Cyan. Other cells take their colour from the first
                     // marked tile at that spot, or from a null tuple when none matches.
                     Console.BackgroundColor = ((cell.x == GData_implementation______.GData_implementation______.CursorX && cell.Row.y ==
-                     GData_implementation______.GData_implementation______.CursorY)) ? ConsoleColor.Cyan : (ConsoleColor)GData_implementation______.GData_implementation______.GetColorFromCTId(b, (from w in a where
-                     cell.contains_Pred(w) select w).FirstOrDefault());
+                     GData_implementation______.GData_implementation______.CursorY)) ? ConsoleColor.Cyan : GData_implementation______.GData_implementation______.GetColorFromCTId(b, (from tile in tiles where
+                     cell.contains_Pred(tile) select tile).FirstOrDefault());
                     if (b.Pieces[cell.x, cell.Row.y] == BoardData.BoardData.Empty)
                         Console.Write(' ');
                     else

@@ -115,20 +115,3 @@ namespace BoardData_implementation______
         }
     }
 }
-namespace GData_implementation______
-{
-    public class RowMarker
-    {
-        public int y;
-    }
-    public class CellLocator
-    {
-        public RowMarker Row;
-        public int x;
-        /// <summary>
-        /// A tile matches by coordinates only; its kind byte is ignored. Row is the shared
-        /// RowMarker, so the current row is read.
-        /// </summary>
-        public bool contains_Pred(Tuple<int, int, byte> a) => (a.Item1 == x && a.Item2 == Row.y);
-    }
-}

@@ -52,7 +52,7 @@ namespace BoardData_implementation______
             switch (step)
             {
                 // Each bound keeps the target on the 0..7 board. For example, with x = 0 the left
-                // step is skipped instead of indexing cls at -1.
+                // step is skipped instead of indexing Pieces at -1.
                 case 1: return TryKingStep(-1, 0, x >= 1);
                 case 2: return TryKingStep(1, 0, x <= 6);
                 case 3: return TryKingStep(0, -1, y >= 1);

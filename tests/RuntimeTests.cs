@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 using Impl = PABCSystem_implementation______.PABCSystem_implementation______;
 
@@ -20,9 +21,11 @@ namespace Chess.Tests
 			Assert.Equal("boom5", entry[1]);
 			Assert.True(DateTime.TryParse(entry[0], out _), entry[0]);
 			
+			// Mono refuses an append while the file is open for reading, so wait on its size alone.
+			long size = new FileInfo("Errors.txt").Length + Enumerable.Range(0, 50).Sum(i => ("quick" + i + "\r\n").Length);
 			for (int i = 0; i < 50; i++)
 				BoardData.BoardData.SaveError("quick", i);
-			for (int wait = 0; wait < 100 && File.ReadAllLines("Errors.txt").Length < 52; wait++)
+			for (int wait = 0; wait < 100 && new FileInfo("Errors.txt").Length < size; wait++)
 				System.Threading.Thread.Sleep(50);
 			Assert.Equal(52, File.ReadAllLines("Errors.txt").Length);
 		}
